@@ -50,7 +50,7 @@ public static class Program
     public static string Play(string line)
     {
         var levelManager = Object.FindObjectOfType<LevelManager>();
-        if (levelManager.getScene() == "menu" || levelManager.getScene() == "GameOver")
+        if (levelManager.getScene() is "menu" or "GameOver")
         {
             if (line == "quit") levelManager.Quit();
             else if (line != "") levelManager.LoadScene(line);
