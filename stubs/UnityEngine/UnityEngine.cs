@@ -83,6 +83,8 @@ namespace UnityEngine
         {
             objects.RemoveAll(doomed.Contains);
             doomed.Clear();
+            started.RemoveWhere(b => !objects.Contains(b.gameObject));
+            seen.RemoveWhere(r => !objects.Contains(r.gameObject));
         }
 
         internal static List<Component> Live(Type type) =>
