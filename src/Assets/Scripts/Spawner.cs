@@ -16,10 +16,10 @@ public class Spawner : MonoBehaviour
     {
 
        rb = FindObjectOfType<Rigidbody2D>();
-        SpawnEnemy();
+        SpawnBubble();
     }
 
-    void SpawnEnemy()
+    void SpawnBubble()
     {
         Vector3 pos = new Vector3(xpos,ypos);
         bubblePrefab = Instantiate(bubblePrefab, pos , Quaternion.identity);
@@ -29,7 +29,7 @@ public class Spawner : MonoBehaviour
     public void Update()
     {
            if(Vector3.Distance(transform.position, bubblePrefab.transform.position) >= spawnDistance)
-            SpawnEnemy();
+            SpawnBubble();
 
     }
 }
